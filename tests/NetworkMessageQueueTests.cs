@@ -1,0 +1,33 @@
+using System;
+using TorlaNex.Network;
+using TorlaNex.Network.Models;
+using Xunit;
+
+public class NetworkMessageQueueTests
+{
+	[Fact]
+	public void QueuesMessagesInOrder()
+	{
+		var queue = new NetworkMessageQueue();
+		var first = new NetworkMessage();
+		var second = new NetworkMessage();
+		queue.Enqueue(first);
+		queue.Enqueue(second);
+		Assert.Equal(2, queue.Count);
+		Assert.Same(first, queue.Dequeue());
+		Assert.True(queue.TryDequeue(out var item));
+		Assert.Same(second, item);
+		queue.Enqueue(first);
+		queue.Reset();
+		Assert.Equal(0, queue.Count);
+	}
+
+	[Fact]
+	public void EmptyQueue()
+	{
+		var queue = new NetworkMessageQueue();
+		Assert.False(queue.TryDequeue(out var item));
+		Assert.Null(item);
+		Assert.Throws<InvalidOperationException>(() => queue.Dequeue());
+	}
+}
