@@ -7,16 +7,12 @@ using TorlaNex.Network.Models;
 
 namespace TorlaNex.Network
 {
-	/// <summary>
-	/// Carries each NetworkMessage as one UDP datagram, serialized with protobuf-net.
-	/// </summary>
 	public class UdpMessageTransport : IMessageTransport
 	{
 		public event Action<Exception> OnError;
 		public event Action<NetworkMessage> OnMessage;
 
-		private readonly IPEndPoint local;
-		private readonly IPEndPoint remote;
+		private readonly IPEndPoint local, remote;
 		private UdpClient client;
 
 		public UdpMessageTransport(IPEndPoint local, IPEndPoint remote)
@@ -72,7 +68,7 @@ namespace TorlaNex.Network
 			{
 				var udp = client;
 				if (udp == null)
-					throw new InvalidOperationException("The transport is not started.");
+					throw new InvalidOperationException("Not started.");
 				var datagram = Serialize(build());
 				udp.Send(datagram, datagram.Length, remote);
 			}
@@ -84,26 +80,19 @@ namespace TorlaNex.Network
 
 		private async void Receive(UdpClient udp)
 		{
-			try
+			while (udp == client)
 			{
-				while (true)
+				try
 				{
 					var datagram = (await udp.ReceiveAsync()).Buffer;
-					try
-					{
-						OnMessage?.Invoke(Serializer.Deserialize<NetworkMessage>(new MemoryStream(datagram)));
-					}
-					catch (Exception e)
-					{
-						OnError?.Invoke(e);
-					}
+					OnMessage?.Invoke(Serializer.Deserialize<NetworkMessage>(new MemoryStream(datagram)));
 				}
-			}
-			catch (Exception e)
-			{
-				// Stop closes the socket under the pending receive: that ends it quietly.
-				if (udp == client)
-					OnError?.Invoke(e);
+				catch (Exception e)
+				{
+					// The close by Stop ends the receive quietly.
+					if (udp == client)
+						OnError?.Invoke(e);
+				}
 			}
 		}
 	}

@@ -1,16 +1,10 @@
-using System;
-using TorlaNex.Network;
-using TorlaNex.Network.Models;
-using Xunit;
-
 public class NetworkMessageQueueTests
 {
 	[Fact]
 	public void QueuesMessagesInOrder()
 	{
 		var queue = new NetworkMessageQueue();
-		var first = new NetworkMessage();
-		var second = new NetworkMessage();
+		NetworkMessage first = new(), second = new();
 		queue.Enqueue(first);
 		queue.Enqueue(second);
 		Assert.Equal(2, queue.Count);

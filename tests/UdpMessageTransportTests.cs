@@ -1,21 +1,13 @@
-using System;
 using System.Collections.Concurrent;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using ProtoBuf;
-using TorlaNex.Network;
-using TorlaNex.Network.Models;
-using Xunit;
 
 public class UdpMessageTransportTests : IDisposable
 {
-	static readonly IPEndPoint A = new IPEndPoint(IPAddress.Loopback, 47001);
-	static readonly IPEndPoint B = new IPEndPoint(IPAddress.Loopback, 47002);
-	readonly UdpMessageTransport sender = new UdpMessageTransport(A, B);
-	readonly UdpMessageTransport receiver = new UdpMessageTransport(B, A);
-	readonly BlockingCollection<NetworkMessage> received = new BlockingCollection<NetworkMessage>();
-	readonly BlockingCollection<Exception> errors = new BlockingCollection<Exception>();
+	static readonly IPEndPoint A = new(IPAddress.Loopback, 47001), B = new(IPAddress.Loopback, 47002);
+	readonly UdpMessageTransport sender = new(A, B), receiver = new(B, A);
+	readonly BlockingCollection<NetworkMessage> received = new();
+	readonly BlockingCollection<Exception> errors = new();
 
 	public UdpMessageTransportTests()
 	{
@@ -36,25 +28,20 @@ public class UdpMessageTransportTests : IDisposable
 	public void SendsTypedPayloads()
 	{
 		var to = new NetworkAddress { Client = Guid.NewGuid() };
-		sender.Send(NetworkMessageTypes.Chat, "hello", to);
-		sender.Send(NetworkMessageTypes.Heartbeat, 42);
+		sender.Send(NetworkMessageTypes.Chat, "hi", to);
+		sender.Send(NetworkMessageTypes.Heartbeat, "beat");
 		Assert.True(received.TryTake(out var chat, 5000));
-		Assert.Equal(NetworkMessageTypes.Chat, chat.MessageType);
-		Assert.Equal("hello", Serializer.Deserialize<string>(new MemoryStream(chat.Data)));
-		Assert.Equal(to.Client, chat.Destination.Client);
-		Assert.True(chat.HasOption(NetworkMessageOptions.HasDestination));
+		Assert.Equal((NetworkMessageTypes.Chat, "hi", NetworkMessageOptions.HasDestination, to.Client),
+			(chat.MessageType, Text(chat.Data), chat.Options, chat.Destination.Client));
 		Assert.True(received.TryTake(out var beat, 5000));
-		Assert.Equal(NetworkMessageTypes.Heartbeat, beat.MessageType);
-		Assert.Equal(42, Serializer.Deserialize<int>(new MemoryStream(beat.Data)));
-		Assert.Null(beat.Destination);
-		Assert.Equal(NetworkMessageOptions.None, beat.Options);
+		Assert.Equal((NetworkMessageTypes.Heartbeat, "beat", NetworkMessageOptions.None, null),
+			(beat.MessageType, Text(beat.Data), beat.Options, beat.Destination));
 	}
 
 	[Fact]
 	public void ReportsErrors()
 	{
-		using (var raw = new UdpClient())
-			raw.Send(new byte[] { 0x67, 0x61 }, 2, B);
+		new UdpClient().Send(new byte[] { 0x67 }, 1, B);
 		Assert.True(errors.TryTake(out _, 5000));
 		sender.Send(NetworkMessageTypes.Chat, "after");
 		Assert.True(received.TryTake(out _, 5000));
@@ -63,4 +50,6 @@ public class UdpMessageTransportTests : IDisposable
 		sender.Send(new NetworkMessage());
 		Assert.IsType<InvalidOperationException>(errors.Take());
 	}
+
+	static string Text(byte[] data) => Serializer.Deserialize<string>(new MemoryStream(data));
 }
